@@ -103,6 +103,10 @@ public class Talk:MonoBehaviour {
 		}
 	}
 
+	public virtual void  FadeText () {
+		TextFade.visible = false;
+	}
+
 	public virtual void  Main () {
 	}
 }
