@@ -30,13 +30,13 @@ public class Talk:MonoBehaviour {
 	public virtual void  Start () {
 		anim = gameObject.GetComponent(typeof(Animator)) as Animator;
 		InvokeRepeating("doCalling",callingDelay,callingDelay);
-		if (characterType == ("cat") as string) {
+		if (characterType == "cat") {
 			offset = 0;
 		}
-		if (characterType == ("rabbit") as string) {
+		if (characterType == "rabbit") {
 			offset = 3;
 		}
-		if (characterType == ("dog") as string) {
+		if (characterType == "dog") {
 			offset = 6;
 		}
 		updateCharacters();
@@ -44,8 +44,7 @@ public class Talk:MonoBehaviour {
 	}
 
 	public virtual void  updateCharacters () {
-		string _switch6 = characterType;
-		if (_switch6 == "cat") {
+		if (characterType == "cat") {
 			offset = 0;
 			if (Move.hasState(0) && Move.hasState(1) && Move.hasState(2) && Move.hasState(3) && Move.hasState(4)) {
 				Move.saveActorState[offset] = "0";
@@ -54,7 +53,7 @@ public class Talk:MonoBehaviour {
 				showQuestionmark = false;
 			}
 		}
-		else if (_switch6 == "rabbit") {
+		else if (characterType == "rabbit") {
 			offset = 3;
 			if (Move.hasState(7)) {
 				Move.saveActorState[offset] = "0";
@@ -67,7 +66,7 @@ public class Talk:MonoBehaviour {
 				callingActive = false;
 			}
 		}
-		else if (_switch6 == "dog") {
+		else if (characterType == "dog") {
 			offset = 6;
 			if (Move.hasState(5) && Move.hasState(6)) {
 				Move.saveActorState[offset] = "0";
@@ -75,8 +74,6 @@ public class Talk:MonoBehaviour {
 				repeat = false;
 				showQuestionmark = false;
 			}
-		}
-		else {
 		}
 	}
 
