@@ -50,25 +50,22 @@ public class Waypoints:MonoBehaviour {
 			Debug.Log(this.name);
 		}
 		distance = (int)Vector3.Distance(transform.position, VrPlayer.transform.position);
-		Component[] r;
-		r = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+		Component[] renderers;
+		renderers = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 		{
-			int index;
-			SkinnedMeshRenderer ua;
+			SkinnedMeshRenderer meshRenderer;
 			var position = 0;
-			Component[] renderers = r;
 			int count = renderers.Length;
 			while (position < count) {
-				index = position;
-				ua = renderers[index] as SkinnedMeshRenderer;
+				meshRenderer = renderers[position] as SkinnedMeshRenderer;
 				if (distance > 50) {
-					if (ua.enabled) {
-						ua.enabled = false;
+					if (meshRenderer.enabled) {
+						meshRenderer.enabled = false;
 					}
 				}
 				else {
-					if (!ua.enabled) {
-						ua.enabled = true;
+					if (!meshRenderer.enabled) {
+						meshRenderer.enabled = true;
 					}
 				}
 				position++;
