@@ -34,7 +34,7 @@ public class Waypoints:MonoBehaviour {
 	public virtual void  Start () {
 		var i = 0;
 		while (i < numberOfWaypoints) {
-			var waypointValueArray = GetType().GetField("waypoint" + i).GetValue(this).ToString().Split(","[0]);
+			var waypointValueArray = GetType().GetField("waypoint" + i).GetValue(this).ToString().Split(',');
 			waypoints[i] = new float[] {UnityBuiltins.parseFloat(waypointValueArray[0]), UnityBuiltins.parseFloat(waypointValueArray[1]), UnityBuiltins.parseFloat(waypointValueArray[2])};
 			i += 1;
 		}
@@ -112,21 +112,20 @@ public class Waypoints:MonoBehaviour {
 			}
 		}
 		if (move) {
-			var _targetVector = target - transform.position;
+			var targetVector = target - transform.position;
 			var step = rotateSpeed * Time.deltaTime;
-			var step2 = moveSpeed * Time.deltaTime;
+			var moveStep = moveSpeed * Time.deltaTime;
 			if (rotate) {
-				var targetRotVector = transform.forward;
-				var forVec = _targetVector;
+				var forward = transform.forward;
 				if (onlyRotateY) {
-					targetRotVector.y = 0;
-					forVec.y = 0;
+					forward.y = 0;
+					targetVector.y = 0;
 				}
-				var newRotVector = Vector3.RotateTowards(targetRotVector, forVec, step, 0);
+				var newRotVector = Vector3.RotateTowards(forward, targetVector, step, 0);
 				transform.rotation = Quaternion.LookRotation(newRotVector);
 			}
 			var previous = transform.position;
-			transform.position = Vector3.MoveTowards(transform.position, target, step2);
+			transform.position = Vector3.MoveTowards(transform.position, target, moveStep);
 			if (showLog) {
 				Debug.Log(111);
 				Debug.Log(distance);
@@ -138,8 +137,8 @@ public class Waypoints:MonoBehaviour {
 					if (VrPlayer.transform.position.y - previous.y <= 5) {
 						return;
 					}
-					var newVec = previous - transform.position;
-					VrPlayer.transform.position = VrPlayer.transform.position - newVec;
+					var previousOffset = previous - transform.position;
+					VrPlayer.transform.position = VrPlayer.transform.position - previousOffset;
 				}
 			}
 		}
