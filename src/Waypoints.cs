@@ -50,14 +50,12 @@ public class Waypoints:MonoBehaviour {
 			Debug.Log(this.name);
 		}
 		distance = (int)Vector3.Distance(transform.position, VrPlayer.transform.position);
-		Component[] renderers;
-		renderers = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+		Component[] renderers = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 		{
-			SkinnedMeshRenderer meshRenderer;
 			var position = 0;
 			int count = renderers.Length;
 			while (position < count) {
-				meshRenderer = renderers[position] as SkinnedMeshRenderer;
+				var meshRenderer = renderers[position] as SkinnedMeshRenderer;
 				if (distance > 50) {
 					if (meshRenderer.enabled) {
 						meshRenderer.enabled = false;
